@@ -1,0 +1,4 @@
+public class ArtifactEffects
+{
+    public enum minerType { miner }
+}
