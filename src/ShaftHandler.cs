@@ -651,7 +651,7 @@ public class ShaftHandler : MonoBehaviour
         {
             if (lvl < 50)
             {
-                currency.ChangeGold(((cost * 100) - (cost * artifactCostChange)) / 100);
+                currency.ChangeGold(-((cost * 100) - (cost * artifactCostChange)) / 100);
                 lvl= lvl + costMultiplyer;
                 currency.storage.UpdateUpgradeAmount(costMultiplyer);
                 UpdateCost();
@@ -894,8 +894,8 @@ public class ShaftHandler : MonoBehaviour
         {
             costMultiplyer = multiplyer;
             float generalCost =0;
-            int end=multiplyer + lvl;
-            for (int i = lvl; i < end && i < levelcosts.Length; i++)
+            int end=multiplyer + lvl - 1;
+            for (int i = lvl - 1; i < end && i < levelcosts.Length; i++)
             {
                 generalCost += levelcosts[i];
             }
