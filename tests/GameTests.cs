@@ -85,7 +85,7 @@ public class GameTests
     public void TimesTenPricesAndBuysTenLevels()
     {
         ShaftGenerator generator = Start();
-        JsonElement levels = JsonDocument.Parse(File.ReadAllText("ShaftsData.json")).RootElement.GetProperty("cost")[0];
+        JsonElement levels = JsonDocument.Parse(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "ShaftsData.json"))).RootElement.GetProperty("cost")[0];
         float tenLevels = Enumerable.Range(1, 10).Sum(l => levels.GetProperty("lvl" + l).GetSingle() * 100000);
         Click("x 10");
         Assert.Equal(tenLevels, generator.shafts[0].cost);
