@@ -649,7 +649,7 @@ public class ShaftHandler : MonoBehaviour
         }
         if (currency.gold >= cost2 )
         {
-            if (lvl < 50)
+            if (lvl + costMultiplyer <= 50)
             {
                 currency.ChangeGold(-((cost * 100) - (cost * artifactCostChange)) / 100);
                 lvl= lvl + costMultiplyer;
@@ -661,7 +661,7 @@ public class ShaftHandler : MonoBehaviour
                 txt_lvl.text = lvl.ToString();
                 if (artifactGoldMultiplier > 0)
                 {
-                    txt_revenue.text = ChangeFloatToString((revenue *artifactGoldMultiplier) / 100);
+                    txt_revenue.text = ChangeFloatToString(revenue + (revenue *artifactGoldMultiplier) / 100);
                 }
                 else
                 {

@@ -92,6 +92,10 @@ public class GameTests
         generator.currency.gold = tenLevels;
         Click("upgrade 0");
         Assert.Equal((11, 0f, 10), (generator.shafts[0].lvl, generator.currency.gold, generator.currency.storage.upgradeAmount));
+        generator.currency.gold = 1e12f;
+        for (int i = 0; i < 4; i++)
+            Click("upgrade 0");
+        Assert.Equal(41, generator.shafts[0].lvl);
     }
 
     [Fact]
@@ -136,13 +140,16 @@ public class GameTests
         Click("pick 0");
         Click("wait 2.1");
         Assert.Equal(15_000, generator.currency.gold);
+        generator.currency.gold = 50_000;
+        Click("upgrade 0");
+        Assert.Equal("16.500K", generator.shafts[0].txt_revenue.text);
         Click("artifact 0");
         Click("deb 1");
         Click("artifact 0");
         Click("pick 1");
-        generator.currency.gold = 40_000;
+        generator.currency.gold = 46_000;
         Click("upgrade 0");
-        Assert.Equal((2, 0f), (generator.shafts[0].lvl, generator.currency.gold));
+        Assert.Equal((3, 400f), (generator.shafts[0].lvl, generator.currency.gold));
     }
 
     [Fact]
