@@ -963,16 +963,16 @@ public class ShaftHandler : MonoBehaviour
         if(artifact != null)
         {
             artifact.Remove(this);
-            Inventory i = FindObjectOfType<Inventory>();
-            i.AddArtifact(artifact);
+            Inventory inventory = FindObjectOfType<Inventory>();
+            inventory.AddArtifact(artifact);
             artifact = null;
             artifactImage.gameObject.SetActive(false);
         }
         else
         {
-            ArtifactPicker ap = FindObjectOfType<ArtifactPicker>();
-            ap.currentShaft = this;
-            ap.LoadInventory();
+            ArtifactPicker picker = FindObjectOfType<ArtifactPicker>();
+            picker.currentShaft = this;
+            picker.LoadInventory();
         }
     }
     }
