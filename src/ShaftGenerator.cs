@@ -133,8 +133,7 @@ public class ShaftGenerator : MonoBehaviour
                                 value /= 1000;
                                 if (value > 1_000_000_000_000_000_000)
                                 {
-                                    float value2 = value * 1000;
-                                    endValue = (value / 1_000_000_000_000_000_000 * value2).ToString("F3") + "ac";
+                                    endValue = (value / 1_000_000_000_000_000_000 * (value * 1000)).ToString("F3") + "ac";
                                 }
                             }
                         }

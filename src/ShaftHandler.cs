@@ -935,8 +935,7 @@ public class ShaftHandler : MonoBehaviour
                                 value = value / 1000;
                                 if (value > 1e18f)
                                 {
-                                    float a = value * 1000;
-                                    nr = value / 1e18f * a;
+                                    nr = value / 1e18f * (value * 1000);
                                     str = nr.ToString("F3") + "ac";
                                 }
                             }
